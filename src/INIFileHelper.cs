@@ -135,13 +135,12 @@ namespace TestC2b
         /// </summary>
         public void DeleteAllSection()
         {
-            // The builder is new and empty, so the split yields a single empty string and the loop
-            // makes one call with an empty section name.
+            // With a null section GetPrivateProfileString gives the section names, but the builder
+            // ends at the first '\0': read the first name and delete it until none is left.
             var sb = new StringBuilder(1024);
-            var ary = sb.ToString().Split(new[] {'='});
-            foreach (string s in ary)
+            while (GetPrivateProfileString(null, null, "", sb, 1024, FileName) > 0)
             {
-                WritePrivateProfileString(s, null, null, FileName);
+                WritePrivateProfileString(sb.ToString(), null, null, FileName);
             }
         }
 
