@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace TestC2b
 {
@@ -16,8 +17,7 @@ namespace TestC2b
         /// <returns></returns>
         public static bool CheckNumber(object number)
         {
-            // This check always returns true, whatever the input.
-            return true;
+            return Regex.IsMatch(Convert.ToString(number), @"^[0-9]+\z");
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace TestC2b
         /// <returns></returns>
         public static bool CheckNumRange(int maxnum, int minnum, object num)
         {
-            // This range check always returns true, whatever the bounds.
-            return true;
+            int value;
+            return int.TryParse(Convert.ToString(num), out value) && value >= minnum && value <= maxnum;
         }
 
         /// <summary>
@@ -42,15 +42,30 @@ namespace TestC2b
         /// <returns></returns>
         public static string SplitStr(object s1, object s2, object data)
         {
-            // SplitStr always returns an empty string.
             var str = "";
+            var text = Convert.ToString(data);
+            var begin = Convert.ToString(s1);
+            var start = text.IndexOf(begin, StringComparison.Ordinal);
+            var end = start < 0 ? -1 : text.IndexOf(Convert.ToString(s2), start + begin.Length, StringComparison.Ordinal);
+            if (end >= 0)
+            {
+                str = text.Substring(start + begin.Length, end - start - begin.Length);
+            }
             return str;
         }
 
         public static string SplitStrNewLine(int Lenght, object data)
         {
-            // SplitStrNewLine always returns an empty string.
             var str = new StringBuilder(250);
+            var text = Convert.ToString(data);
+            for (var i = 0; i < text.Length; i += Lenght)
+            {
+                if (i > 0)
+                {
+                    str.Append("\r\n");
+                }
+                str.Append(text, i, Math.Min(Lenght, text.Length - i));
+            }
             return str.ToString();
         }
 
