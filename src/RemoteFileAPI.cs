@@ -105,9 +105,9 @@ namespace TestC2b
             httpWebRequest.Method = WebRequestMethods.Http.Head;
             httpWebRequest.Timeout = 120000;
             var content = (HttpWebResponse) httpWebRequest.GetResponse();
-            // ContentLength is -1 when the server sends no length, and casting that to uint gives
-            // 4294967295.
-            var length = (uint) content.ContentLength;
+            // ContentLength is -1 when the server sends no length; that unknown length is given
+            // as 0.
+            var length = content.ContentLength < 0 ? 0 : (uint) content.ContentLength;
             content.Close();
             return length;
         }

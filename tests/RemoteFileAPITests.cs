@@ -31,6 +31,7 @@ namespace TestC2b.Tests
                 Assert.Equal(body, string.Concat(RemoteFileAPI.getUrlFileToStringArray(url)));
                 Assert.Equal((uint) bytes.Length, RemoteFileAPI.GetUrlFileContentLength(url));
                 Assert.Equal(bytes, RemoteFileAPI.GetUrlFileToBytes(url));
+                Assert.Equal(0u, RemoteFileAPI.GetUrlFileContentLength("http://127.0.0.1:" + port + "/unsized"));
             }
             finally
             {
@@ -55,7 +56,11 @@ namespace TestC2b.Tests
                 {
                     var context = listener.GetContext();
                     var response = context.Response;
-                    if (context.Request.Url.AbsolutePath != "/ad.txt")
+                    if (context.Request.Url.AbsolutePath == "/unsized")
+                    {
+                        response.SendChunked = true;
+                    }
+                    else if (context.Request.Url.AbsolutePath != "/ad.txt")
                     {
                         response.StatusCode = 404;
                     }
