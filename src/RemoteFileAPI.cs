@@ -24,6 +24,9 @@ namespace TestC2b
             }
             catch (Exception ex)
             {
+                // A non-success status throws with its response open; close it to free the
+                // connection.
+                (ex as WebException)?.Response?.Close();
                 // Failures return the exception message in place of a code, so callers cannot tell
                 // text from a numeric status by type.
                 result = ex.Message;
@@ -67,6 +70,7 @@ namespace TestC2b
             }
             catch (Exception err)
             {
+                (err as WebException)?.Response?.Close();
             }
             // 存储HTTP响应内容的字符串，作为函数的输出
             return stList.ToArray();
@@ -92,6 +96,7 @@ namespace TestC2b
             }
             catch (Exception err)
             {
+                (err as WebException)?.Response?.Close();
             }
             return strResult;
         }

@@ -131,6 +131,7 @@ namespace TestC2b
             }
             catch (Exception err)
             {
+                (err as WebException)?.Response?.Close();
             }
             // 存储HTTP响应内容的字符串，作为函数的输出
             return stList.ToArray();
