@@ -182,7 +182,7 @@ namespace TestC2b
             string read = ReadString(section, name, def.ToString());
             // Parsing and writing both use the current culture, so a file written under a
             // comma-decimal culture misreads under a dot-decimal one.
-            double val = Convert.ToDouble(read);
+            double val = double.TryParse(read, out var parsed) ? parsed : def;
             return val;
         }
 
