@@ -119,7 +119,7 @@ namespace TestC2b
 
         public static byte[] GetUrlFileToBytes(object Url)
         {
-            var myRequest = (HttpWebRequest) WebRequest.Create(Convert.ToString(Url)) as HttpWebRequest;
+            var myRequest = (HttpWebRequest) WebRequest.Create(Convert.ToString(Url));
             myRequest.Method = WebRequestMethods.File.DownloadFile;
             // ReadWriteTimeout bounds each stream read at 5 seconds; the connection wait keeps the
             // default Timeout.
