@@ -155,7 +155,7 @@ namespace TestC2b
             var temp = new StringBuilder(255);
             // The buffer holds 255 characters, so values of 255 or more are truncated to 254; the
             // returned length is not used.
-            var i = GetPrivateProfileString(section, name, "", temp, 255, FileName);
+            GetPrivateProfileString(section, name, "", temp, 255, FileName);
             return temp.ToString();
         }
 
@@ -182,8 +182,7 @@ namespace TestC2b
             string read = ReadString(section, name, def.ToString());
             // Parsing and writing both use the current culture, so a file written under a
             // comma-decimal culture misreads under a dot-decimal one.
-            double val = double.TryParse(read, out var parsed) ? parsed : def;
-            return val;
+            return double.TryParse(read, out var parsed) ? parsed : def;
         }
 
         /// <summary>
