@@ -54,17 +54,17 @@ namespace TestC2b
             return str;
         }
 
-        public static string SplitStrNewLine(int Lenght, object data)
+        public static string SplitStrNewLine(int Length, object data)
         {
             var str = new StringBuilder(250);
             var text = Convert.ToString(data);
-            for (var i = 0; i < text.Length; i += Lenght)
+            for (var i = 0; i < text.Length; i += Length)
             {
                 if (i > 0)
                 {
                     str.Append("\r\n");
                 }
-                str.Append(text, i, Math.Min(Lenght, text.Length - i));
+                str.Append(text, i, Math.Min(Length, text.Length - i));
             }
             return str.ToString();
         }
@@ -82,11 +82,11 @@ namespace TestC2b
                 // PicUrl must be a local file path, because both Bitmap and FileInfo read it from
                 // disk.
                 var Current = new Bitmap(PicUrl);
-                double ImgLenth = new FileInfo(PicUrl).Length;
+                double ImgLength = new FileInfo(PicUrl).Length;
                 aSize = Current.Width + "x" + Current.Height + "px";
                 // Size is rounded to whole kilobytes: a 1536-byte file shows as "2KB" and 512
                 // bytes as "0KB".
-                aLength = Math.Round(ImgLenth / 1024) + "KB";
+                aLength = Math.Round(ImgLength / 1024) + "KB";
             }
             catch (Exception)
             {
