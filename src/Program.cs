@@ -23,7 +23,7 @@ namespace TestC2b
         /// </summary>
         private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            return Assembly.Load(global::TestC2b.Properties.Resources.libzplay);
+            return Assembly.Load(Properties.Resources.libzplay);
         }
     }
 }
